@@ -473,8 +473,17 @@ public class ZenvirixAndroidInApps : MonoBehaviour
 	}
 	//Restore inapps
 	public void RestoreInapps(){
-
-	
+		try {
+			using (AndroidJavaClass playerClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject jo = playerClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					jo.Call ("RestoreInapps");
+				}
+			}
+		}
+		catch
+		{
+			Debug.Log ("Error Contacting Android - RestoreInapps!");
+		}
 	}
 	void Update(){
 		//test
