@@ -54,10 +54,11 @@ public static class Program
 			Console.WriteLine("  shown \"" + level.minusCoinsHolder.transform.Find("AnimationHolder/TextNumber").GetComponent<Text>().text + "\", coins " + GlobalVariables.coins
 				+ ", stars " + GlobalVariables.levelStars[0][0] + ", level 2 stars " + GlobalVariables.levelStars[0][1] + ", unlock \"" + GlobalVariables.worldLevelUnlock + "\", Continue shown " + level.finishContinueButton.activeSelf);
 
-		(level.finishContinueButton.activeSelf ? level.finishContinueButton : level.finishHomeButton).GetComponent<Button>().onClick.Invoke();
+		bool continued = level.finishContinueButton.activeSelf;
+		(continued ? level.finishContinueButton : level.finishHomeButton).GetComponent<Button>().onClick.Invoke();
 		Engine.RunSeconds(1.2f);
-		Console.WriteLine((level.finishContinueButton.activeSelf ? "Continue" : "Home") + " tapped: world " + (GlobalVariables.selectedWorld + 1) + " level " + (GlobalVariables.selectedLevel + 1) + ", game mode " + GlobalVariables.gameMode
-			+ ", location " + GlobalVariables.locationIndex + "; " + SceneManager.GetActiveScene().name + " opened to load " + GlobalVariables.sceneToLoad);
+		Console.WriteLine((continued ? "Continue tapped: world " + (GlobalVariables.selectedWorld + 1) + " level " + (GlobalVariables.selectedLevel + 1) + ", game mode " + GlobalVariables.gameMode
+			+ ", location " + GlobalVariables.locationIndex : "Home tapped") + "; " + SceneManager.GetActiveScene().name + " opened to load " + GlobalVariables.sceneToLoad);
 		Console.WriteLine("The Android side was called: " + string.Join("; ", AndroidJavaObject.calls));
 	}
 }

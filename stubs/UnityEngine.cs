@@ -36,17 +36,7 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj)
 		{
-			GameObject gameObject = obj as GameObject;
-			if (gameObject == null)
-			{
-				Component component = (Component)obj;
-				if (component is MonoBehaviour behaviour && component.gameObject.activeInHierarchy)
-					behaviour.Message("OnDisable");
-				(component as MonoBehaviour)?.Message("OnDestroy");
-				component.gameObject.components.Remove(component);
-				component.destroyed = true;
-				return;
-			}
+			GameObject gameObject = (GameObject)obj;
 			if (gameObject.activeInHierarchy)
 				Engine.Activation(gameObject, false);
 			foreach (MonoBehaviour behaviour in Engine.Subtree(gameObject).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
@@ -318,7 +308,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.methodName == methodName); }
 
-		public void StopAllCoroutines() { coroutines.Clear(); }
+		internal void StopAllCoroutines() { coroutines.Clear(); }
 
 		public void Invoke(string methodName, float time) { invokes.Add((methodName, Engine.time + time, 0)); }
 
@@ -422,7 +412,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1;
-		public static float time { get { return (float)Engine.time; } }
 		public static float deltaTime { get { return Engine.frameTime * timeScale; } }
 		public static int frameCount { get { return Engine.frameCount; } }
 	}
@@ -433,7 +422,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
