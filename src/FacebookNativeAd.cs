@@ -168,6 +168,11 @@ public class FacebookNativeAd : MonoBehaviour
             adChoiceIcon.transform.parent.parent.GetComponent<Animator>().Play("HideAdChoices", 0, 1);
         }
 
+        if (this.nativeAd)
+        {
+            this.nativeAd.Dispose();
+        }
+
         this.nativeAd = nativeAd;
         nativeAd.RegisterGameObjectForImpression(gameObject, new Button[] { callToActionButton });
 

@@ -823,7 +823,7 @@ public class GlobalVariables : MonoBehaviour {
 
 	public void SetVersionCode(string code)
 	{
-		if(code.Length > 4){
+		if(code.Length > 7){
 			gameVersionCode = Int32.Parse(code.Substring(6,2));
 		}else{
 			gameVersionCode = Int32.Parse(code) % 1000;

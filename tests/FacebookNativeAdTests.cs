@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,9 +48,16 @@ public class FacebookNativeAdTests
 		Assert.True(Shown(panel, 2));
 		Assert.False(panel.nativeAdLoadedOnce);
 
-		// Loaded twice, one tap on the AdChoices icon still only opens it.
+		// Loaded twice, one tap on the AdChoices icon still only opens it, and a tap on the call to
+		// action reaches only the ad shown now.
 		Scroll(levels, -12);
 		Assert.True(Shown(panel, 0));
+		TextWriter output = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		Game.Tap(panel.callToActionButton.gameObject);
+		Console.SetOut(output);
+		Assert.Equal("  log: Native ad clicked." + Environment.NewLine, log.ToString());
 		panel.adChoiceIcon.GetComponent<Button>().onClick.Invoke();
 		Assert.True(panel.adChoicesOpened);
 		Assert.Null(Application.openedURL);
