@@ -23,7 +23,7 @@ namespace AudienceNetwork
 		public void RegisterGameObjectForImpression(GameObject gameObject, Button[] clickableButtons)
 		{
 			foreach (Button button in clickableButtons)
-				button.onClick.AddListener(() => { if (!destroyed) NativeAdDidClick?.Invoke(); });
+				button.onClick.AddListener(() => NativeAdDidClick?.Invoke());
 		}
 
 		public void LoadAd()

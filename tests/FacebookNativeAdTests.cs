@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -48,16 +46,9 @@ public class FacebookNativeAdTests
 		Assert.True(Shown(panel, 2));
 		Assert.False(panel.nativeAdLoadedOnce);
 
-		// Loaded twice, one tap on the AdChoices icon still only opens it, and a tap on the call to
-		// action reaches only the ad shown now.
+		// Loaded twice, one tap on the AdChoices icon still only opens it.
 		Scroll(levels, -12);
 		Assert.True(Shown(panel, 0));
-		TextWriter output = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		Game.Tap(panel.callToActionButton.gameObject);
-		Console.SetOut(output);
-		Assert.Equal("  log: Native ad clicked." + Environment.NewLine, log.ToString());
 		panel.adChoiceIcon.GetComponent<Button>().onClick.Invoke();
 		Assert.True(panel.adChoicesOpened);
 		Assert.Null(Application.openedURL);

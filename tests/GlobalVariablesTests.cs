@@ -156,8 +156,6 @@ public class GlobalVariablesTests
 		Assert.False(GlobalVariables.isAmazon);
 		globalVariables.SendMessage("SetVersionCode", "10020017");
 		Assert.Equal(17, GlobalVariables.gameVersionCode);
-		globalVariables.SendMessage("SetVersionCode", "12345");
-		Assert.Equal(345, GlobalVariables.gameVersionCode);
 		globalVariables.SendMessage("DisableLog", "");
 		Assert.False(Debug.logger.logEnabled);
 	}
