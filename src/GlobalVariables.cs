@@ -359,23 +359,23 @@ public class GlobalVariables : MonoBehaviour {
 	public void SaveStoryLocationsAndXmls()
 	{
 		String storyLocs = String.Empty;
-		String choiceXms = String.Empty;
+		String choiceXmls = String.Empty;
 		for(int i = 0; i < storyLocations.Count; i++)
 		{
 			if(i == 0)
 			{
 				storyLocs = storyLocs + storyLocations[i];
-				choiceXms = choiceXms + choiceXmlNames[i];
+				choiceXmls = choiceXmls + choiceXmlNames[i];
 			}
 			else
 			{
 				storyLocs = storyLocs + "," + storyLocations[i];
-				choiceXms = choiceXms + "," + choiceXmlNames[i];
+				choiceXmls = choiceXmls + "," + choiceXmlNames[i];
 			}
 		}
 
 		PlayerPrefs.SetString("StoryLocations", storyLocs);
-		PlayerPrefs.SetString("ChoiceXmls", choiceXms);
+		PlayerPrefs.SetString("ChoiceXmls", choiceXmls);
 
 		PlayerPrefs.Save();
 	}
@@ -481,23 +481,23 @@ public class GlobalVariables : MonoBehaviour {
 			coins = PlayerPrefs.GetInt("Coins");
 		}
 
-		levelStarsPoints = xmlDocument.SelectNodes("levelstarspoints/world");
+		XmlNodeList worlds = xmlDocument.SelectNodes("levelstarspoints/world");
 
 		int currentWorld = 0;
-		int sceneUnlocked = 0;
+		int starsCollected = 0;
 		int worldToBeUnlocked = -1;
 
-		levelTypes = new List<int>[levelStarsPoints.Count];
-		levelFlipes = new List<int>[levelStarsPoints.Count];
-		levelLocations = new List<int>[levelStarsPoints.Count];
-		levelPoints = new List<int>[levelStarsPoints.Count];
-		levelStars = new List<int>[levelStarsPoints.Count];
-		levelStarsDifficulty = new List<int>[levelStarsPoints.Count];
-		storyLevelXmls = new List<string>[levelStarsPoints.Count];
+		levelTypes = new List<int>[worlds.Count];
+		levelFlipes = new List<int>[worlds.Count];
+		levelLocations = new List<int>[worlds.Count];
+		levelPoints = new List<int>[worlds.Count];
+		levelStars = new List<int>[worlds.Count];
+		levelStarsDifficulty = new List<int>[worlds.Count];
+		storyLevelXmls = new List<string>[worlds.Count];
 
-		worldRequirements = new int[levelStarsPoints.Count];
+		worldRequirements = new int[worlds.Count];
 
-		foreach(XmlNode world in levelStarsPoints)
+		foreach(XmlNode world in worlds)
 		{
 			string[] levelTypesForWorld = world.Attributes["types"].Value.Split(',');
 
@@ -594,31 +594,31 @@ public class GlobalVariables : MonoBehaviour {
 
 					if(Int32.Parse(pointsAndStars[1]) > 0 && levelTypes[currentWorld][j] != 10)
 					{
-						sceneUnlocked+=Int32.Parse(pointsAndStars[1]);
+						starsCollected+=Int32.Parse(pointsAndStars[1]);
 					}
 				}
 
 				if(levelTypes[currentWorld].Count > levelPoints[currentWorld].Count)
 				{
-					string nesto = PlayerPrefs.GetString("StarsPoints_World"+currentWorld.ToString());
-					string diff = PlayerPrefs.GetString("Difficulties_World"+currentWorld.ToString());
+					string playerProgress = PlayerPrefs.GetString("StarsPoints_World"+currentWorld.ToString());
+					string difficulties = PlayerPrefs.GetString("Difficulties_World"+currentWorld.ToString());
 					for(int i = 0; i < levelTypes[currentWorld].Count - levelsForWorld.Length; i++)
 					{
 						levelPoints[currentWorld].Add(0);
 						if(levelStars[currentWorld][levelStars[currentWorld].Count-1] >= 3)
 						{
-							nesto += "#0,0";
+							playerProgress += "#0,0";
 							levelStars[currentWorld].Add(0);
 						}else
 						{
-							nesto += "#0,-1";
+							playerProgress += "#0,-1";
 							levelStars[currentWorld].Add(-1);
 						}
 
-						diff += ",0";
+						difficulties += ",0";
 					}
-					PlayerPrefs.SetString("StarsPoints_World"+currentWorld.ToString(), nesto);
-					PlayerPrefs.SetString("Difficulties_World"+currentWorld.ToString(), diff);
+					PlayerPrefs.SetString("StarsPoints_World"+currentWorld.ToString(), playerProgress);
+					PlayerPrefs.SetString("Difficulties_World"+currentWorld.ToString(), difficulties);
 					PlayerPrefs.Save();
 				}
 			}
@@ -638,10 +638,10 @@ public class GlobalVariables : MonoBehaviour {
 			}
 		}
 
-		if(worldToBeUnlocked != -1 && sceneUnlocked >= worldRequirements[worldToBeUnlocked])
+		if(worldToBeUnlocked != -1 && starsCollected >= worldRequirements[worldToBeUnlocked])
 		{
 			levelStars[worldToBeUnlocked][0] = 0;
-			worldLevelUnlock = worldToBeUnlocked + "_" + 1 + "#"+0+"_"+1;
+			worldLevelUnlock = worldToBeUnlocked + "_1#0_1";
 			playWorldUnlockedOnStart = true;
 			SaveLevelPointsAndStarsToPrefs();
 
