@@ -105,19 +105,19 @@ public partial class GameplayManager : MonoBehaviour
 
 		// Finds the first world whose first level is still locked (-1). Only that world can be
 		// unlocked here, and -1 means every world is already open.
-		int	lastLockedWorldIndex = -1;
+		int	firstLockedWorldIndex = -1;
 		for (int x = 0; x < GlobalVariables.levelStars.Length; x++)
 			if (GlobalVariables.levelStars[x][0] == -1)
 			{
-				lastLockedWorldIndex = x;
+				firstLockedWorldIndex = x;
 				break;
 			}
 		//unlock world from a fill star button if it's the last star
-		if (lastLockedWorldIndex != -1 && GlobalVariables.totalPlayerStars >= GlobalVariables.worldRequirements[lastLockedWorldIndex])
+		if (firstLockedWorldIndex != -1 && GlobalVariables.totalPlayerStars >= GlobalVariables.worldRequirements[firstLockedWorldIndex])
 		{
 			//unlock next world
-			GlobalVariables.levelStars[lastLockedWorldIndex][0] = 0;
-			GlobalVariables.worldLevelUnlock = lastLockedWorldIndex + "_1#0_1";
+			GlobalVariables.levelStars[firstLockedWorldIndex][0] = 0;
+			GlobalVariables.worldLevelUnlock = firstLockedWorldIndex + "_1#0_1";
 		}
 
 		// Every branch divides the remaining gap into 60 slices scaled by stepSpeed, one slice per
@@ -223,7 +223,6 @@ public partial class GameplayManager : MonoBehaviour
 				// it, and the bounds test keeps worldRequirements[selectedWorld + 1] in range.
 				if (GlobalVariables.selectedLevel < GlobalVariables.levelTypes[GlobalVariables.selectedWorld].Count - 1 || GlobalVariables.selectedLevel == GlobalVariables.levelTypes[GlobalVariables.selectedWorld].Count - 1 && GlobalVariables.selectedWorld + 1 < GlobalVariables.levelTypes.Length && GlobalVariables.totalPlayerStars >= GlobalVariables.worldRequirements[GlobalVariables.selectedWorld + 1])
 				{
-				{
 					// The buttons are hidden and repositioned before their arrival animations.
 					// This way each one appears already in the layout that includes Continue.
 					LevelControler.Instance.finishContinueButton.SetActive(false);
@@ -244,7 +243,6 @@ public partial class GameplayManager : MonoBehaviour
 					yield return new WaitForSeconds(0.4f);
 					LevelControler.Instance.finishReplayButton.GetComponent<Animator>().Play("FinishPopupRetryButtonArriving", 0, 0f);
 					LevelControler.Instance.finishReplayButton.SetActive(true);
-				}
 				}
 			}
 
@@ -334,7 +332,7 @@ public partial class GameplayManager : MonoBehaviour
 
 	public void DoubleCoinsButtonClicked()
 	{
-		ZenvirixCMS.Instance.ShowVideoReward(int.Parse("9"));
+		ZenvirixCMS.Instance.ShowVideoReward(9);
 	}
 
 	/// <summary>
