@@ -59,14 +59,14 @@ public class FacebookNativeAd : MonoBehaviour
         {
             if (nativeAd != null && nativeAd.CoverImage != null)
             {
-                coverImage.color = new Color(1, 1, 1, 1);
+                coverImage.color = Color.white;
                 coverImage.sprite = nativeAd.CoverImage;
             }
         }
 
         if (nativeAd != null && nativeAd.IconImage != null)
         {
-            iconImage.color = new Color(1, 1, 1, 1);
+            iconImage.color = Color.white;
             iconImage.sprite = nativeAd.IconImage;
         }
 
@@ -289,9 +289,9 @@ public class FacebookNativeAd : MonoBehaviour
             if (this.zenvirixAdIcon.texture != null)
             {
                 // Builds a sprite from the whole promo texture with a centred pivot.
-                iconImage.sprite = Sprite.Create(this.zenvirixAdIcon.texture as Texture2D, new Rect(0f, 0f, (float)this.zenvirixAdIcon.texture.width, (float)this.zenvirixAdIcon.texture.height), new Vector2(.5f, .5f));
+                iconImage.sprite = Sprite.Create(this.zenvirixAdIcon.texture as Texture2D, new Rect(0f, 0f, this.zenvirixAdIcon.texture.width, this.zenvirixAdIcon.texture.height), new Vector2(.5f, .5f));
                 title.text = zenvirixAdTitle.text;
-                zenvirixAdIcon.color = new Color(1, 1, 1, 1);
+                zenvirixAdIcon.color = Color.white;
                 callToAction.text = "Install";
             }
 
@@ -322,10 +322,10 @@ public class FacebookNativeAd : MonoBehaviour
 
     public void LoadAdWithDelay(float delay)
     {
-        StartCoroutine(LoadadWithDelayCoroutine(delay));
+        StartCoroutine(LoadAdWithDelayCoroutine(delay));
     }
 
-    IEnumerator LoadadWithDelayCoroutine(float delay)
+    IEnumerator LoadAdWithDelayCoroutine(float delay)
     {
         yield return new WaitForSeconds(delay);
         LoadAd();
